@@ -5,10 +5,10 @@ namespace UnityEngine;
 
 public class Rigidbody : Component {
     public bool isKinematic;
-    public float mass = 1;
     public Vector3 velocity;
 
-    public void AddRelativeForce(Vector3 force) => velocity += transform.rotation * force * (0.02f / mass);
+    // One fixed step of 0.02 s on a body of mass 1.
+    public void AddRelativeForce(Vector3 force) => velocity += transform.rotation * force * 0.02f;
 }
 
 public class Collider : Component { }

@@ -24,6 +24,16 @@ public abstract class GameTest {
         Engine.Frame();
     }
 
+    /// <summary>Level 1 of the game, entered from the start scene, with the score at a value.</summary>
+    protected static GameController PlayLevelOne(int score) {
+        GameParameters.currentLevel = 1;
+        Load("Start");
+        Load("Game");
+        var game = Find<GameController>("Game");
+        game.score = score;
+        return game;
+    }
+
     protected static void Run(params string[] lines) {
         foreach (var line in lines)
             Commands.Run(line);

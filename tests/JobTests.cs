@@ -100,12 +100,7 @@ public class JobTests : GameTest {
 
     [Fact]
     public void LevelCompleteUnlocksTheNextLevelAndShowsTheResult() {
-        GameParameters.currentLevel = 1;
-        Load("Start");
-        Load("Game");
-        var game = Find<GameController>("Game");
-        game.score = 50;
-        game.LevelComplete(true, 2);
+        PlayLevelOne(50).LevelComplete(true, 2);
         Assert.Equal((1, 2, 50), (PlayerPrefs.GetInt("level_2_unlocked"), PlayerPrefs.GetInt("level_1_stars"), PlayerPrefs.GetInt("HighScore")));
         Assert.True(Shown("Win") && Shown("Star 2") && !Shown("Star 3") && !Shown("Fail"));
         Assert.Equal(("50", "50"), (Find<Text>("Score").text, Find<Text>("High Score").text));

@@ -9,11 +9,7 @@ public class RuleTests : GameTest {
     public void LevelCompleteKeepsTheBestResultAndCountsOnce() {
         PlayerPrefs.SetInt("level_1_stars", 3);
         PlayerPrefs.SetInt("HighScore", 100);
-        GameParameters.currentLevel = 1;
-        Load("Start");
-        Load("Game");
-        var game = Find<GameController>("Game");
-        game.score = 40;
+        var game = PlayLevelOne(40);
         game.LevelComplete(false, 1);
         game.LevelComplete(true, 3);
         Assert.Equal((3, 100, "100"), (PlayerPrefs.GetInt("level_1_stars"), PlayerPrefs.GetInt("HighScore"), Find<Text>("High Score").text));
