@@ -7,8 +7,13 @@ Scenes.Register();
 SceneManager.LoadScene(0);
 Engine.Frame();
 string line;
-while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
-    Commands.Run(line);
+while ((line = Console.ReadLine()) != null && line.Trim() != "quit") {
+    try {
+        Commands.Run(line);
+    } catch (Exception e) {
+        Console.WriteLine("cannot do \"" + line + "\": " + e.Message);
+    }
+}
 PlayerPrefs.Save();
 
 /// <summary>
@@ -74,10 +79,6 @@ public static class Commands {
 
     static void Hit(string name, Vector3 velocity) {
         var target = GameObject.Find(name);
-        if (target == null) {
-            Console.WriteLine("nothing to hit: " + name);
-            return;
-        }
         var contact = new ContactPoint { point = target.transform.position, normal = -velocity.normalized };
         target.SendMessage("OnCollisionEnter", new Collision { contacts = new[] { contact }, relativeVelocity = velocity });
         Frames(1);

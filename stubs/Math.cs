@@ -82,9 +82,7 @@ public static class Mathf {
 }
 
 public static class Random {
-    static System.Random random = new();
-
-    public static void InitState(int seed) => random = new System.Random(seed);
+    static readonly System.Random random = new();
 
     public static float Range(float min, float max) => min + (max - min) * random.Next(0x1000001) / 0x1000000;
 
