@@ -39,7 +39,7 @@ public static class Commands {
         }
     }
 
-    public static void Frames(int count) {
+    static void Frames(int count) {
         for (int i = 0; i < count; i++)
             Engine.Frame();
     }
