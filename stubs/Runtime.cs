@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's time, input, saved settings, log, meshes, sound and coroutines:
+// Stand-in for the Unity engine's time, input, saved settings, log, meshes, sound and the coroutine wait:
 // one frame is 1/60 s, the host sets the input for a frame, there is no sound device or renderer.
 using System.Globalization;
 
