@@ -136,7 +136,6 @@ public static class Scenes {
         part.AddComponent<Rigidbody>().isKinematic = true;
         var deformer = part.AddComponent<MeshDeformer>();
         deformer.deformableMeshFilters = new[] { filter };
-        deformer.bounceCoefficient = 1;
         deformer.scrapSound = Make("Scrap Sound", part.transform).AddComponent<AudioSource>();
         deformer.destroySound = Make("Destroy Sound", part.transform).AddComponent<AudioSource>();
         deformer.crushers = Enumerable.Range(0, 5).Select(n => {

@@ -74,14 +74,14 @@ public class MeshDeformer : MonoBehaviour {
                     // Linear falloff: the full localVector at the contact, zero at damageRadius.
                     // With radius 0.5, a vertex 0.25 away gets half, scaled by cos, plus random
                     // jitter of randomizeVertices/500.
-                    vertices[i] += ((localVector * ((damageRadius - (contactPoint - vertices[i]).magnitude) / damageRadius) * cos) + (Random.onUnitSphere * (randomizeVertices / 500))) / bounceCoefficient;
+                    vertices[i] += ((localVector * ((damageRadius - (contactPoint - vertices[i]).magnitude) / damageRadius) * cos) + (Random.onUnitSphere * (randomizeVertices / 500)));
                     
                     //Limit deformation so it doesn't go too far
                     if (maximumDamage > 0) {
                         // Caps the total displacement from the snapshot at maximumDamage. A value
                         // of 0 or less turns the cap off.
                         if ((vertices[i] - originalMesh[i]).magnitude > maximumDamage) {
-                            vertices[i] = (originalMesh[i] + ((vertices[i] - originalMesh[i]).normalized * maximumDamage)) / bounceCoefficient;
+                            vertices[i] = (originalMesh[i] + ((vertices[i] - originalMesh[i]).normalized * maximumDamage));
                         }
                     }
                 }

@@ -33,7 +33,7 @@ public class WheelCar : MonoBehaviour {
 		// distance is the stop threshold on the local x offset from the rest position. Its sign
 		// and the comparison used depend on the model and on the wheel side.
 		if (uniqueName == "2107")
-			distance = 5;
+			distance = -5;
 		else if (uniqueName == "21099")
 			distance = -500;
 		else if (uniqueName == "Gazel")

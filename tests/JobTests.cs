@@ -161,6 +161,19 @@ public class JobTests : GameTest {
         Assert.Equal((0, 0), (wheels[0].GetComponent<WheelCar>().target, wheels[3].GetComponent<WheelCar>().target));
         Assert.InRange(wheels[0].transform.localPosition.x, -2f, -1.99f);
         Assert.InRange(wheels[3].transform.localPosition.x, 1.99f, 2f);
+
+        var model = new GameObject("Model");
+        model.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
+        var wheel = new GameObject("Wheel 2107").AddComponent<WheelCar>();
+        wheel.transform.parent = model.transform;
+        wheel.transform.Rotate(0, 180, 0);
+        Run("wait 0.1");
+        wheel.open = true;
+        Run("wait 1");
+        Assert.Equal(0, wheel.target);
+        Run("wait 1.1");
+        Assert.Equal(1, wheel.target);
+        Assert.InRange(wheel.transform.localPosition.x, 5f, 5.05f);
     }
 
     [Fact]
