@@ -34,7 +34,7 @@ public class MeshDeformer : MonoBehaviour {
 
 
     public short pressThreshold;
-    private int i;
+    private int crusherIndex;
     public GameObject[] crushers;   //Specify the tyne that extrudes from the body when it crashes
     public AudioSource scrapSound;
     public AudioSource destroySound;
@@ -143,8 +143,8 @@ public class MeshDeformer : MonoBehaviour {
         // Parts tagged "Weel" always detach.
         if (pressThreshold > 0 && tag != "Weel")
         {
-            crushers[i].SetActive(true);
-            ++i;
+            crushers[crusherIndex].SetActive(true);
+            ++crusherIndex;
             pressThreshold--;
             if (scrapSound)
                 scrapSound.Play();
