@@ -110,16 +110,16 @@ public class WheelCar : MonoBehaviour {
 		transform.Rotate(new Vector3(1000 * Time.deltaTime, 0f, 0f));
 		transform.Translate (new Vector3(-0.25f * Time.deltaTime, 0f, 0f));
 
-		bool a = false;
+		bool reached = false;
 		// For Gazel and Volga, the absolute offset must exceed distance. The other models compare
 		// the signed offset using less-than.
 		if (uniqueName == "Gazel" || uniqueName == "Volga")
-			a = System.Math.Abs(defaultPosition.x - transform.localPosition.x) > distance;
+			reached = System.Math.Abs(defaultPosition.x - transform.localPosition.x) > distance;
 		else
-			a = defaultPosition.x - transform.localPosition.x < distance;
+			reached = defaultPosition.x - transform.localPosition.x < distance;
 		Debug.Log(defaultPosition.x - transform.localPosition.x);
 		Debug.Log(distance);
-		if (a) {
+		if (reached) {
 			open = false;
 			target = 1;
 			if (drillSound && isPlaying) {
@@ -132,12 +132,12 @@ public class WheelCar : MonoBehaviour {
 	private void _UnscrewLB(){
 		transform.Rotate(new Vector3(1000 * Time.deltaTime, 0f, 0f));
 		transform.Translate (new Vector3(-0.25f * Time.deltaTime, 0f, 0f));
-		bool a = false;
+		bool reached = false;
 		if (uniqueName == "Gazel" || uniqueName == "Volga")
-			a = System.Math.Abs(defaultPosition.x - transform.localPosition.x) > distance;
+			reached = System.Math.Abs(defaultPosition.x - transform.localPosition.x) > distance;
 		else
-			a = defaultPosition.x - transform.localPosition.x < distance;
-		if (a) {
+			reached = defaultPosition.x - transform.localPosition.x < distance;
+		if (reached) {
 			open = false;
 			target = 1;
 			if (drillSound && isPlaying) {
@@ -151,18 +151,18 @@ public class WheelCar : MonoBehaviour {
 		transform.Rotate(new Vector3(1000 * Time.deltaTime, 0f, 0f));
 		transform.Translate (new Vector3(-0.25f * Time.deltaTime, 0f, 0f));
 
-		bool a = false;
+		bool reached = false;
 		// Right-side wheels mirror the left ones, so the bound is negated for every model except
 		// Volga.
 		if (uniqueName == "Gazel")
-			a = defaultPosition.x - transform.localPosition.x < -distance;
+			reached = defaultPosition.x - transform.localPosition.x < -distance;
 		else if (uniqueName == "Volga")
-			a = defaultPosition.x - transform.localPosition.x > distance;
+			reached = defaultPosition.x - transform.localPosition.x > distance;
 		else
-			a = defaultPosition.x - transform.localPosition.x > -distance;
+			reached = defaultPosition.x - transform.localPosition.x > -distance;
 		Debug.Log(defaultPosition.x - transform.localPosition.x);
 		Debug.Log(distance);
-		if (a) {
+		if (reached) {
 			open = false;
 			target = 1;
 			if (drillSound && isPlaying) {
@@ -176,14 +176,14 @@ public class WheelCar : MonoBehaviour {
 		transform.Rotate(new Vector3(1000 * Time.deltaTime, 0f, 0f));
 		transform.Translate (new Vector3(-0.25f * Time.deltaTime, 0f, 0f));
 		
-		bool a = false;
+		bool reached = false;
 		if (uniqueName == "Gazel")
-			a = defaultPosition.x - transform.localPosition.x < -distance;
+			reached = defaultPosition.x - transform.localPosition.x < -distance;
 		else if (uniqueName == "Volga")
-			a = defaultPosition.x - transform.localPosition.x > distance;
+			reached = defaultPosition.x - transform.localPosition.x > distance;
 		else
-			a = defaultPosition.x - transform.localPosition.x > -distance;
-		if (a) {
+			reached = defaultPosition.x - transform.localPosition.x > -distance;
+		if (reached) {
 			open = false;
 			target = 1;
 			if (drillSound && isPlaying) {
@@ -196,15 +196,15 @@ public class WheelCar : MonoBehaviour {
 	private void _AttachLF(){
 		transform.Rotate(new Vector3(-1000 * Time.deltaTime, 0f, 0f));
 		transform.Translate (new Vector3(0.25f * Time.deltaTime, 0f, 0f));
-		bool a = false;
+		bool reached = false;
 		// Reverses the unscrew motion and stops once the signed offset crosses zero, with Gazel
 		// using the opposite sign. The wheel can overshoot by one frame's step, e.g. 0.25 × 0.016
 		// ≈ 0.004 units at 60 fps.
 		if (uniqueName == "Gazel")
-			a = defaultPosition.x - transform.localPosition.x < 0;
+			reached = defaultPosition.x - transform.localPosition.x < 0;
 		else
-			a = defaultPosition.x - transform.localPosition.x > 0;
-		if (a) {
+			reached = defaultPosition.x - transform.localPosition.x > 0;
+		if (reached) {
 			close = false;
 			target = 0;
 			if (drillSound && isPlaying) {
@@ -217,12 +217,12 @@ public class WheelCar : MonoBehaviour {
 	private void _AttachLB(){
 		transform.Rotate(new Vector3(-1000 * Time.deltaTime, 0f, 0f));
 		transform.Translate (new Vector3(0.25f * Time.deltaTime, 0f, 0f));
-		bool a = false;
+		bool reached = false;
 		if (uniqueName == "Gazel")
-			a = defaultPosition.x - transform.localPosition.x < 0;
+			reached = defaultPosition.x - transform.localPosition.x < 0;
 		else
-			a = defaultPosition.x - transform.localPosition.x > 0;
-		if (a) {
+			reached = defaultPosition.x - transform.localPosition.x > 0;
+		if (reached) {
 			close = false;
 			target = 0;
 			if (drillSound && isPlaying) {
@@ -235,13 +235,13 @@ public class WheelCar : MonoBehaviour {
 	private void _AttachRF(){
 		transform.Rotate(new Vector3(-1000 * Time.deltaTime, 0f, 0f));
 		transform.Translate (new Vector3(0.25f * Time.deltaTime, 0f, 0f));
-		bool a = false;
+		bool reached = false;
 		// The right side tests the opposite sign from the left side.
 		if (uniqueName == "Gazel")
-			a = defaultPosition.x - transform.localPosition.x > 0;
+			reached = defaultPosition.x - transform.localPosition.x > 0;
 		else
-			a = defaultPosition.x - transform.localPosition.x < 0;
-		if (a) {
+			reached = defaultPosition.x - transform.localPosition.x < 0;
+		if (reached) {
 			close = false;
 			target = 0;
 			if (drillSound && isPlaying) {
@@ -254,12 +254,12 @@ public class WheelCar : MonoBehaviour {
 	private void _AttachRB(){
 		transform.Rotate(new Vector3(-1000 * Time.deltaTime, 0f, 0f));
 		transform.Translate (new Vector3(0.25f * Time.deltaTime, 0f, 0f));
-		bool a = false;
+		bool reached = false;
 		if (uniqueName == "Gazel")
-			a = defaultPosition.x - transform.localPosition.x > 0;
+			reached = defaultPosition.x - transform.localPosition.x > 0;
 		else
-			a = defaultPosition.x - transform.localPosition.x < 0;
-		if (a) {
+			reached = defaultPosition.x - transform.localPosition.x < 0;
+		if (reached) {
 			close = false;
 			target = 0;
 			if (drillSound && isPlaying) {
