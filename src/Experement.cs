@@ -22,7 +22,6 @@ public class Experement : MonoBehaviour {
     void crash(Vector3 point, Vector3 normal, Vector3 coll)
     {
         Vector3[] vertices = mesh.vertices;
-        Vector3[] normals = mesh.normals;
 
         // Converted to this object's local space so they can be compared with vertex positions.
         point = transform.InverseTransformPoint(point);

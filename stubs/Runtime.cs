@@ -77,10 +77,8 @@ public class WaitForSeconds {
 
 public class Mesh {
     Vector3[] points = { };
-    readonly Vector3[] pointNormals = { };
 
     public Vector3[] vertices { get => (Vector3[])points.Clone(); set => points = (Vector3[])value.Clone(); }
-    public Vector3[] normals => (Vector3[])pointNormals.Clone();
     public int vertexCount => points.Length;
 
     public void RecalculateNormals() { }
