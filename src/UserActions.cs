@@ -136,11 +136,10 @@ public class UserActions : MonoBehaviour
 
     public void Repair_Action()
     {
-        int count = 0;
         // The counter is kept in PlayerPrefs across sessions. Repairs reload at counts 0, 1 and 2;
         // at 3 a video is requested and the count resets, so every fourth repair shows the ad.
         // LoadScene takes effect after this frame, so the SetInt below still runs.
-        count = PlayerPrefs.GetInt("tyu", 0);
+        int count = PlayerPrefs.GetInt("tyu", 0);
         if (count == 3)
         {
             // On this path the reload is left to the video-finished callback.
