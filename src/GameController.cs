@@ -39,7 +39,7 @@ public class GameController : SC_Game {
         if (state != endState)
         {
             // Clamped to endState so that the inequality test ends the fade.
-            state += speed * Time.deltaTime * ((turned) ? 1 : (-1));
+            state += speed * Time.deltaTime * (turned ? 1 : -1);
             if (turned && state > endState)
             {
                 state = endState;
