@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The rules that the jobs rest on.</summary>
+/// <summary>The rules that the gameplay rests on.</summary>
 public class RuleTests : GameTest {
 
     [Fact]

@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One test a job of the game, as a player or a caller drives it.</summary>
-public class JobTests : GameTest {
+/// <summary>One test for each part of the game, driven as a player or a caller drives it.</summary>
+public class GameplayTests : GameTest {
 
     [Fact]
     public void IntroPlayGoesToStart() {
